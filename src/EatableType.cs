@@ -1,0 +1,1 @@
+public enum EatableType { randomEatable,deadEatable}

@@ -1,0 +1,50 @@
+using UnityEngine;
+
+
+public class GameServicesController : MonoBehaviour
+{
+
+    bool isIOSAuthenticated = false;
+
+    private int openCount = 0;
+
+    private string leaderBoardNameIOS = "com.lanbenex.insatiaio.highscore";
+
+    void Start()
+    {
+        // Counts how many times the game has been started, kept across sessions in PlayerPrefs.
+        openCount = PlayerPrefs.GetInt("gameOpenCount", 0);
+        openCount++;
+        PlayerPrefs.SetInt("gameOpenCount", openCount);
+    }
+
+    private void ProcessIOSAuthentication(bool a_success)
+    {
+        if (a_success == true)
+        {
+            isIOSAuthenticated = true;
+        }
+        else
+        {
+            isIOSAuthenticated = false;
+        }
+    }
+
+    public void ShowLeaderboards()
+    {
+    }
+
+
+
+    /// <summary>
+    /// Only raises the stored best score and never lowers it.
+    /// </summary>
+    public static void PostScoreToLeaderboard(int score)
+    {
+
+        if (score > Items.bestScore)
+        {
+            Items.bestScore = score;
+        }
+    }
+}

@@ -1,0 +1,1 @@
+public enum SkinType { premium, veteran }
