@@ -94,13 +94,6 @@ public class GameObj
 }
 
 
-public enum GameState
-{
-    MainMenu = 0,
-    InGame = 1,
-    GameOver = 2
-}
-
 [System.Serializable]
 public class GameManager : MonoBehaviour
 {
