@@ -209,6 +209,8 @@ public class CollisionSystem : MonoBehaviour
 								if(p.IsPlayer())
 									GameManager.instance.guiManager.PlayEatAudio();
 								particlePlay = !particlePlay;
+								if(particlePlay)
+									ParticleManager.instance.PlayParticle(goList[m].go.transform.position);
 								switch(goList[m].eateabType){
 								case(EatableType.randomEatable):
 									if(p.IsPlayer())

@@ -1,4 +1,6 @@
 using UnityEngine;
+using UnityEngine.SocialPlatforms;
+using UnityEngine.SocialPlatforms.GameCenter;
 
 
 public class GameServicesController : MonoBehaviour
@@ -16,6 +18,7 @@ public class GameServicesController : MonoBehaviour
         openCount = PlayerPrefs.GetInt("gameOpenCount", 0);
         openCount++;
         PlayerPrefs.SetInt("gameOpenCount", openCount);
+        Social.localUser.Authenticate(ProcessIOSAuthentication);
     }
 
     private void ProcessIOSAuthentication(bool a_success)
@@ -32,6 +35,10 @@ public class GameServicesController : MonoBehaviour
 
     public void ShowLeaderboards()
     {
+        if (isIOSAuthenticated)
+        {
+            GameCenterPlatform.ShowLeaderboardUI(leaderBoardNameIOS, TimeScope.AllTime);
+        }
     }
 
 

@@ -251,6 +251,7 @@ public class Player
 		}
 		if (eatenPartIndex == 0) {
 			isDead = true;
+			CollisionSystem.instance.ClearPlayer (playerID);
 		}
 		ReSizeBodyParts ();
 		score = (int)length;

@@ -107,8 +107,8 @@ public class XpManager : MonoBehaviour
 		// Example: 100 s and 3 kills gives 60 + 15 = 75, doubled to 150 before the double-XP
 		// offer.
 		earnedXP += (int)(survivalTime * 0.6f);
-		// This term is at most 0.2, so the int cast always makes it 0.
-		earnedXP += (int)((_eatableCount * survivalTime) < 10 ? 0 : survivalTime < 30 ? 0.1f : survivalTime < 60 ? 0.15f : 0.2f);
+		// Each eaten eatable counts at a rate that grows with the time survived.
+		earnedXP += (int)(_eatableCount * (survivalTime < 10 ? 0 : survivalTime < 30 ? 0.1f : survivalTime < 60 ? 0.15f : 0.2f));
 		earnedXP += _killCount * 5;
 
 		earnedXP *= 2;
