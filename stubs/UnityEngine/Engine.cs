@@ -39,7 +39,6 @@ namespace UnityEngine
 			routines.Clear ();
 			timers.Clear ();
 			frame = 0;
-			Time.time = 0;
 			Input.Clear ();
 		}
 
@@ -48,7 +47,7 @@ namespace UnityEngine
 		/// </summary>
 		public static void RunFrame ()
 		{
-			frame++;
+			Time.time = frame++ * Time.deltaTime;
 			Input.NextFrame ();
 			foreach (MonoBehaviour b in behaviours.ToArray ()) {
 				if (b.awoken && !b.started && Live (b)) {
@@ -71,7 +70,6 @@ namespace UnityEngine
 					Call (t.owner, t.method);
 			}
 			behaviours.RemoveAll (b => b.destroyed);
-			Time.time += Time.deltaTime;
 		}
 
 		static bool Live (MonoBehaviour b)
