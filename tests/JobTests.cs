@@ -235,4 +235,198 @@ public class JobTests
 		Assert.True (spawned.playerID > dead.playerID);
 		Assert.Equal (9, spawned.bodyParts.Count);
 	}
+
+	[Fact]
+	public void Collisions_AHeadIntoABodyDiesTheBiggerHeadLivesAndTheBorderKills ()
+	{
+		Scene scene = Game.Round ();
+		Game.Gui.UseGhostBooster ();
+		scene.Frames (120);
+		Player player = Game.Player;
+		player.isUsingGhostBooster = false;
+		var enemies = GameManager.instance.allPlayers.Where (w => !w.IsPlayer () && !w.isDead).ToList ();
+
+		enemies [0].head.Position = player.bodyParts [3].Position;
+		enemies [0]._direction = (player.bodyParts [4].Position - player.bodyParts [3].Position).normalized;
+		CollisionSystem.instance.CheckPlayerCollisions (enemies.GetRange (0, 1));
+		Assert.True (enemies [0].isDead);
+		Assert.Equal (1, XpManager.instance.KillCount);
+
+		enemies [1].head.Position = new Vector3 (99.5f, 50, 0);
+		CollisionSystem.instance.CheckPlayerCollisions (enemies.GetRange (1, 1));
+		Assert.True (enemies [1].isDead);
+
+		enemies [2].bodySize = 2;
+		enemies [2].head.Position = player.head.Position;
+		enemies [2]._direction = (player.bodyParts [2].Position - player.head.Position).normalized;
+		CollisionSystem.instance.CheckPlayerCollisions (enemies.GetRange (2, 1));
+		Assert.True (player.isDead);
+		Assert.False (enemies [2].isDead);
+	}
+
+	[Fact]
+	public void GameOver_ShowsTheStatisticsKeepsTheBestScoreAndAnAdOnceItsCooldownAllows ()
+	{
+		Scene scene = Game.Start ();
+		scene.Frames (3000);
+		GameManager.instance.StartGame (false);
+		Game.Gui.UseGhostBooster ();
+		scene.Frames (120);
+		scene.Command ("key Q", Console.Out);
+		scene.Frames (1);
+		Assert.True (Game.Player.isDead);
+		Assert.Equal (GameState.GameOver, GameManager.instance.gameState);
+		Assert.False (Game.Gui.InGameMenuPanel.activeSelf);
+		int maxScore = Game.Player.maxScore;
+		Assert.Equal (maxScore.ToString (), Game.Gui.yourScore.text);
+		Assert.Equal (maxScore, Items.bestScore);
+
+		string log = Game.Log (() => scene.Frames (181));
+		Assert.True (Game.Gui.statisticsPopUp.activeSelf);
+		Assert.True (Game.Gui.mainMenuPanel.activeSelf);
+		Assert.Equal (XpManager.instance.EatableCount.ToString (), Game.Gui.eatenMass.text);
+		Assert.Equal ("0", Game.Gui.eatenEnemy.text);
+		Assert.Equal ("5 sec.", Game.Gui.survivalTime.text);
+		Assert.Contains ("interstitial", log);
+
+		GameManager.instance.StartGame (false);
+		scene.Command ("key Q", Console.Out);
+		log = Game.Log (() => scene.Frames (200));
+		Assert.True (Game.Gui.statisticsPopUp.activeSelf);
+		Assert.DoesNotContain ("interstitial", log);
+	}
+
+	[Fact]
+	public void Leaderboard_ShowsTheTopFiveEverySecondWithThePlayerInRed ()
+	{
+		Scene scene = Game.Round ();
+		Game.Gui.UseGhostBooster ();
+		Game.Player.length = Game.Player.score = 5000;
+		scene.Frames (61);
+		string[] lines = GameManager.instance.leaderboard.leaderList.text.Split (Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
+		Assert.Equal (5, lines.Length);
+		Assert.Equal ("<color=#DE4D4EFF>" + Game.Player.name + "</color>", lines [0]);
+		int[] scores = lines.Skip (1).Select (l => int.Parse (l.Split (' ').Last ())).ToArray ();
+		Assert.Equal (scores.OrderByDescending (x => x), scores);
+		Assert.Equal (GameManager.instance.allPlayers.Where (w => !w.IsPlayer ()).Max (w => w.score), scores [0]);
+
+		Game.Player.length = 80;
+		Game.Player.score = 0;
+		scene.Frames (61);
+		Assert.DoesNotContain ("color", GameManager.instance.leaderboard.leaderList.text);
+	}
+
+	[Fact]
+	public void Xp_ComesFromTheRoundDoubledAndALevelUpCarriesOverAndPays ()
+	{
+		Game.NewPrefs ();
+		PlayerPrefs.SetInt ("currentInterXp", 95);
+		Scene scene = Game.Start (keepPrefs: true);
+		GameManager.instance.StartGame (false);
+		Game.Gui.UseGhostBooster ();
+		scene.Frames (600);
+		scene.Command ("key Q", Console.Out);
+		scene.Frames (182);
+		int earned = XpManager.instance.earnedXP;
+		Assert.Equal (2 * (7 + (int)(XpManager.instance.EatableCount * 0.1f)), earned);
+		Assert.True (Game.Gui.doubleXpPopup.activeSelf);
+		Assert.Equal ("+" + earned + " XP", Game.Gui.earnedXPTxtOnDoublePopup.text);
+
+		scene.Command ("click XpManager CalculateXPlevel false", Console.Out);
+		Assert.False (Game.Gui.doubleXpPopup.activeSelf);
+		Assert.Equal (2, Items.currentXpLevel);
+		Assert.Equal (95 + earned - 100, Items.currentInterXp);
+		Assert.Equal (75, Items.coinCountPlayerHas);
+		Assert.True (Game.Gui.popUpxpLevelReached.activeSelf);
+		Assert.Equal ("25", Game.Gui.rewordForNewXpLevelText.text);
+		Assert.Equal ("125", Game.Gui.nextXpLevelText.text);
+	}
+
+	[Fact]
+	public void RewardedVideos_PayCoinsStartLongerDoubleTheXpAndWithoutOneTheCoinOfferCloses ()
+	{
+		Scene scene = Game.Start ();
+		Assert.True (Game.Gui.videoButton.activeSelf);
+		scene.Command ("click adController ShowIncentivizedAdForCoin", Console.Out);
+		Assert.Equal (75, Items.coinCountPlayerHas);
+		Assert.True (Game.Gui.earndCoinPopUp.activeSelf);
+
+		scene.Command ("click adController ShowIncentivizedAdForDoubleMass", Console.Out);
+		Assert.Equal (GameState.InGame, GameManager.instance.gameState);
+		Assert.Equal (17, Game.Player.bodyParts.Count);
+		scene.Command ("key Q", Console.Out);
+		scene.Frames (200);
+		int earned = XpManager.instance.earnedXP;
+		scene.Command ("click adController ShowIncentivizedAdForDoubleXP", Console.Out);
+		Assert.Equal (2 * earned, Items.currentInterXp);
+
+		scene = Game.Start (noVideo: true);
+		Game.Gui.earndCoinPopUp.SetActive (true);
+		scene.Command ("click adController ShowIncentivizedAdForCoin", Console.Out);
+		Assert.False (Game.Gui.earndCoinPopUp.activeSelf);
+		Assert.Equal (50, Items.coinCountPlayerHas);
+	}
+
+	[Fact]
+	public void SkinShop_BuysUsesAndCancelsASkinAndKeepsTheChoice ()
+	{
+		Game.NewPrefs ();
+		PlayerPrefs.SetInt ("coinCountPlayerHas", 150);
+		Scene scene = Game.Start (keepPrefs: true);
+		var shop = SkinManager.instance;
+		SkinGridItem tile = shop.premiumSkinItems [0];
+		Assert.Equal ("100", tile.coinTxt.text);
+		Assert.Equal ("200", shop.premiumSkinItems [1].coinTxt.text);
+		Assert.True (tile.buyBtn.activeSelf);
+		Assert.True (shop.veteranSkinItems [0].lockedBtn.activeSelf);
+
+		scene.Command ("click premium:1 Buy", Console.Out);
+		Assert.Equal (50, Items.coinCountPlayerHas);
+		Assert.Same (shop.skins [0], shop.selectedSkin);
+		Assert.Same (shop.skins [0].Kafa, Game.Gui.kafaUI.sprite);
+		Assert.True (tile.cancelBtn.activeSelf);
+		scene.Command ("click premium:1 Cancel", Console.Out);
+		Assert.Same (shop.defaultSkin, shop.selectedSkin);
+		Assert.True (tile.useBtn.activeSelf);
+		scene.Command ("click premium:1 Select", Console.Out);
+
+		Game.Start (keepPrefs: true);
+		Assert.Same (SkinManager.instance.skins [0], SkinManager.instance.selectedSkin);
+		Assert.True (SkinManager.instance.premiumSkinItems [0].cancelBtn.activeSelf);
+	}
+
+	[Fact]
+	public void GameServices_SignInAtStartShowTheLeaderboardAndRaiseTheBestScore ()
+	{
+		Scene scene = null;
+		Assert.Contains ("signed in", Game.Log (() => scene = Game.Start ()));
+		Assert.Contains ("leaderboard", Game.Log (() => scene.Command ("click GameServicesController ShowLeaderboards", Console.Out)));
+		Items.bestScore = 100;
+		GameServicesController.PostScoreToLeaderboard (50);
+		Assert.Equal (100, Items.bestScore);
+		GameServicesController.PostScoreToLeaderboard (150);
+		Assert.Equal (150, Items.bestScore);
+	}
+
+	[Fact]
+	public void Facebook_OpensTheGamesPage ()
+	{
+		Scene scene = Game.Start ();
+		string log = Game.Log (() => scene.Command ("click GUiManager OpenFace", Console.Out));
+		Assert.Contains ("OpenURL https://www.facebook.com/ExampleGamePage/", log);
+	}
+
+	[Fact]
+	public void Analytics_SendsEachCountedActionAsAnEvent ()
+	{
+		Scene scene = Game.Start ();
+		string log = Game.Log (() => {
+			scene.Command ("click GUiManager BuyGhostBooster", Console.Out);
+			scene.Command ("click GameManager StartGame false", Console.Out);
+			scene.Command ("click GUiManager UseGhostBooster", Console.Out);
+		});
+		Assert.Contains ("GameAnalytics resource Sink 50 coin Booster:Ghost", log);
+		Assert.Contains ("GameAnalytics progression Start ClassicMode", log);
+		Assert.Contains ("GameAnalytics design Booster:Ghost:Use", log);
+	}
 }
