@@ -39,6 +39,7 @@ shopPanel: premiumSkinGrid veteranSkinGrid";
 		readonly Dictionary<string, string> parents = new Dictionary<string, string> ();
 		readonly List<Component> managers = new List<Component> ();
 		Transform canvas;
+		MoveJoystick joystick;
 
 		public static Scene Build ()
 		{
@@ -96,7 +97,7 @@ shopPanel: premiumSkinGrid veteranSkinGrid";
 
 			game.names = Manager<nameScript> ();
 			game.names.nameField = Ui ("nameField", typeof(Text)).GetComponent<Text> ();
-			var joystick = Manager<MoveJoystick> ();
+			joystick = Manager<MoveJoystick> ();
 			joystick.movementRange = 50;
 			joystick.buttonBack = (RectTransform)Ui ("joystickBack", typeof(RectTransform)).transform;
 			joystick.buttonKnob = (RectTransform)Ui ("joystickKnob", typeof(RectTransform)).transform;
@@ -184,7 +185,6 @@ shopPanel: premiumSkinGrid veteranSkinGrid";
 			string[] words = line.Split (' ', StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length == 0)
 				return;
-			var joystick = (MoveJoystick)managers.Find (c => c is MoveJoystick);
 			switch (words [0]) {
 			case "frames":
 				Frames (int.Parse (words [1]));
