@@ -62,6 +62,8 @@ namespace UnityEngine
 			foreach (Component c in source.components) {
 				Component cc = (Component)c.Copy ();
 				cc.awoken = false;
+				if (cc is MonoBehaviour)
+					((MonoBehaviour)cc).started = false;
 				copies [c] = cc;
 				go.Attach (cc);
 			}
