@@ -233,7 +233,7 @@ public class EnemyControl : Player
 				minDistance = distance;
 				minDistaceObj = col;
 			}
-			if (col.eateabType == EatableType.deadEatable && distance < ejectDistance && angle < ejectAngle)
+			if (col.eateabType == EatableType.deadEatable && distance < ejectDistance && angle < 30)
 			{
 				ejectItem = col;
 				ejectDistance = distance;

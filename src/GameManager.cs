@@ -246,8 +246,10 @@ public class GameManager : MonoBehaviour
                 else
                 {
                     // ReStartEnemy removes the enemy and SpawnAI appends a new one, so the list
-                    // size stays fixed and this loop reaches the new enemy too, which isn't dead.
+                    // size stays fixed and this loop reaches the new enemy too, which isn't dead;
+                    // i is stepped back because Remove shifted the later players one place down.
                     ReStartEnemy(player);
+                    i--;
 
 
                 }

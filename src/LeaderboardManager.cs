@@ -78,10 +78,12 @@ public class LeaderboardManager : MonoBehaviour
                     playerList[i].isPlayer = false;
                 }
             }
-            playerList.Sort();
-            // Needs at least 5 entries; playerRank only changes when the player makes the top
-            // five, and keeps its last value otherwise.
-            for (int i = 0; i < 5; i++)
+            // Entries past allPlayer.Count are left from an earlier refresh, so they are neither
+            // sorted nor shown.
+            playerList.Sort(0, allPlayer.Count, null);
+            // playerRank only changes when the player makes the top five, and keeps its last
+            // value otherwise.
+            for (int i = 0; i < 5 && i < allPlayer.Count; i++)
             {
                 if (playerList[i].isPlayer)
                 {

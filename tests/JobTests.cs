@@ -314,6 +314,11 @@ public class JobTests
 		Game.Player.score = 0;
 		scene.Frames (61);
 		Assert.DoesNotContain ("color", GameManager.instance.leaderboard.leaderList.text);
+
+		GameManager.instance.allPlayers.RemoveRange (0, 13);
+		scene.Frames (61);
+		lines = GameManager.instance.leaderboard.leaderList.text.Split (Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
+		Assert.Equal (3, lines.Length);
 	}
 
 	[Fact]
