@@ -10,8 +10,6 @@ using Xunit;
 /// </summary>
 public class JobTests
 {
-	static readonly Vector3 up = new Vector3 (0, 1, 0);
-
 	[Fact]
 	public void Launch_FillsTheArenaBehindTheMenuAndPutsSavedStateBack ()
 	{
