@@ -250,10 +250,17 @@ shopPanel: premiumSkinGrid veteranSkinGrid";
 			Player player = GameManager.instance.myPlayer;
 			if (GameManager.instance.gameState == GameState.InGame)
 				output.WriteLine ("player " + player.name + ": head " + (Vector2)player.head.Position + ", heading " + player.ForwardAngle.ToString ("F0") + ", parts " + player.bodyParts.Count + ", size " + player.bodySize.ToString ("F2") + ", score " + player.score);
-			int pellets = CollisionSystem.instance.map.Sum (cell => cell.Count (c => c.isStatic));
-			output.WriteLine ("worms " + GameManager.instance.allPlayers.Count + ", pellets " + pellets);
+			output.WriteLine ("worms " + GameManager.instance.allPlayers.Count + ", pellets " + Pellets ());
 			foreach (Booster b in BoosterManager.instance.activeBoosters)
 				output.WriteLine ("booster " + b.boosterType + (b.isLive ? " at " + (Vector2)b.Position : " off the map"));
+		}
+
+		/// <summary>
+		/// The eatables on the map: pellets and the food that worms drop.
+		/// </summary>
+		public static int Pellets ()
+		{
+			return CollisionSystem.instance.map.Sum (cell => cell.Count (c => c.isStatic));
 		}
 
 		static void ShowTexts (Transform t, TextWriter output)

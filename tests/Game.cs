@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using Example;
 using Heyzap;
 using UnityEngine;
@@ -44,11 +43,6 @@ static class Game
 	public static Player Player { get { return GameManager.instance.myPlayer; } }
 
 	public static GUiManager Gui { get { return GameManager.instance.guiManager; } }
-
-	public static int Pellets ()
-	{
-		return CollisionSystem.instance.map.Sum (cell => cell.Count (c => c.isStatic));
-	}
 
 	/// <summary>
 	/// Removes the food around a point, so that only what a test puts there can be eaten.

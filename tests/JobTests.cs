@@ -23,7 +23,7 @@ public class JobTests
 		Scene scene = Game.Start (keepPrefs: true);
 
 		Assert.Equal (15, GameManager.instance.allPlayers.Count);
-		Assert.Equal (300, Game.Pellets ());
+		Assert.Equal (300, Scene.Pellets ());
 		Assert.True (Game.Gui.mainMenuPanel.activeSelf && Game.Gui.loadingPanel.activeSelf);
 		scene.Frames (180);
 		Assert.False (Game.Gui.loadingPanel.activeSelf);
@@ -110,14 +110,14 @@ public class JobTests
 		scene.Command ("drag " + toCentre.normalized.x * 40 + " " + toCentre.normalized.y * 40, Console.Out);
 		Assert.Equal (17, Game.Player.bodyParts.Count);
 		scene.Frames (120);
-		int pellets = Game.Pellets ();
+		int pellets = Scene.Pellets ();
 
 		scene.Command ("key H", Console.Out);
 		scene.Frames (2);
 		Assert.True (Game.Player.isOnAttack);
 		Assert.Equal (10f, Game.Player.speedScale);
 		Assert.Equal (16, Game.Player.bodyParts.Count);
-		Assert.True (Game.Pellets () > pellets);
+		Assert.True (Scene.Pellets () > pellets);
 		scene.Frames (32);
 		Assert.Equal (15, Game.Player.bodyParts.Count);
 		scene.Frames (200);
@@ -223,9 +223,9 @@ public class JobTests
 
 		Player dead = worms [3];
 		int parts = dead.bodyParts.Count;
-		int pellets = Game.Pellets ();
+		int pellets = Scene.Pellets ();
 		dead.Loose (0);
-		Assert.Equal (pellets + 2 * parts, Game.Pellets ());
+		Assert.Equal (pellets + 2 * parts, Scene.Pellets ());
 		scene.Frames (1);
 		Assert.DoesNotContain (dead, worms);
 		Assert.Equal (15, worms.Count);

@@ -44,12 +44,12 @@ public class RuleTests
 	{
 		Game.Round ();
 		Player player = Game.Player;
-		int pellets = Game.Pellets ();
+		int pellets = Scene.Pellets ();
 		player.Loose (5);
 		Assert.Equal (5, player.bodyParts.Count);
 		Assert.Equal (40f, player.length);
 		Assert.Equal ("40", Game.Gui.scoreInGameTxt.text);
-		Assert.Equal (pellets + 8, Game.Pellets ());
+		Assert.Equal (pellets + 8, Scene.Pellets ());
 		player.Loose (20);
 		Assert.Equal (5, player.bodyParts.Count);
 		Assert.False (player.isDead);
