@@ -14,10 +14,6 @@ public class CollisionSystem : MonoBehaviour
 	
 	public GameObject egg1,egg2,egg3,egg4;
 	
-	/// <summary>
-	/// Several methods clamp cell indices with a literal 99, which equals resolution-1 only while
-	/// this stays 100.
-	/// </summary>
 	int resolution=100;
 	
 	bool particlePlay=true;
@@ -70,8 +66,8 @@ public class CollisionSystem : MonoBehaviour
 	/// </summary>
 	public void RemoveEatableFromMap(ColInfo col){
 		Vector2 pos = col.Position;
-		int i = Mathf.Clamp ((int)pos.x, 0, 99);
-		int j = Mathf.Clamp ((int)pos.y, 0, 99);
+		int i = Mathf.Clamp ((int)pos.x, 0, resolution-1);
+		int j = Mathf.Clamp ((int)pos.y, 0, resolution-1);
 		List<ColInfo> l = map [j * resolution + i];
 		for (int k = 0; k < l.Count; k++) {
 			if(l[k]==col){
@@ -81,8 +77,8 @@ public class CollisionSystem : MonoBehaviour
 		}
 	}
 	public void AddBodyPart(int playerID, float size, Vector2 position) {
-		int x = Mathf.Clamp((int)position.x, 0, 99);
-		int y = Mathf.Clamp((int)position.y, 0, 99);
+		int x = Mathf.Clamp((int)position.x, 0, resolution-1);
+		int y = Mathf.Clamp((int)position.y, 0, resolution-1);
 
 		map[y*resolution + x].Add(new ColInfo(playerID, size, position));
 	}
@@ -91,8 +87,8 @@ public class CollisionSystem : MonoBehaviour
 	/// Removes every entry of that player in the cell, not just one.
 	/// </summary>
 	public void RemoveBodyPart(int playerID, Vector2 position) {
-		int i = Mathf.Clamp((int)position.x, 0, 99);
-		int j = Mathf.Clamp((int)position.y, 0, 99);
+		int i = Mathf.Clamp((int)position.x, 0, resolution-1);
+		int j = Mathf.Clamp((int)position.y, 0, resolution-1);
 		List<ColInfo> l = map[j*resolution + i];
 		for (int k = 0; k < l.Count; k++) {
 			if (l[k].playerID == playerID) {
@@ -127,7 +123,7 @@ public class CollisionSystem : MonoBehaviour
 			if(p.isUsingGhostBooster)
 				continue;
 
-			Vector2 headPos=(Vector2)p.head.Position;
+			Vector2 headPos=p.head.Position;
 			
 			if(headPos.x<=0 || headPos.y<=0 || headPos.x>=resolution-1 || headPos.y>=resolution-1){
 				p.Loose(0);
@@ -139,12 +135,11 @@ public class CollisionSystem : MonoBehaviour
 				continue;
 			if(otherP != null)
 			{
-				Vector2 headPos2=(Vector2)p.head.Position;
 				for (int k = 0; k < otherP.bodyParts.Count; k++) {
 					GameObj goPlayer =otherP.bodyParts[k];
 					
-					float deltaX = headPos2.x - goPlayer.Position.x;
-					float deltaY = headPos2.y - goPlayer.Position.y;
+					float deltaX = headPos.x - goPlayer.Position.x;
+					float deltaY = headPos.y - goPlayer.Position.y;
 					// Touch when the centres are closer than the mean of the two scales, e.g.
 					// scales 1 and 2 → 1.5.
 					float distance = (goPlayer.Scale + p.head.Scale)/2;
@@ -182,12 +177,12 @@ public class CollisionSystem : MonoBehaviour
 		for (int i = 0; i < players.Count; i++) {
 			Player p=players[i];
 			
-			Vector2 pos=(Vector2)p.head.Position;
+			Vector2 pos=p.head.Position;
 			// Magnet widens the searched cells from 3×3 to 7×7.
-			int minX = Mathf.Clamp ((int)pos.x-(p.isUsingMagnet ? 3 : 1), 0, 99);
-			int maxX = Mathf.Clamp ((int)pos.x+(p.isUsingMagnet ? 3 : 1), 0, 99);
-			int minY = Mathf.Clamp ((int)pos.y-(p.isUsingMagnet ? 3 : 1), 0, 99);
-			int maxY = Mathf.Clamp ((int)pos.y+(p.isUsingMagnet ? 3 : 1), 0, 99);
+			int minX = Mathf.Clamp ((int)pos.x-(p.isUsingMagnet ? 3 : 1), 0, resolution-1);
+			int maxX = Mathf.Clamp ((int)pos.x+(p.isUsingMagnet ? 3 : 1), 0, resolution-1);
+			int minY = Mathf.Clamp ((int)pos.y-(p.isUsingMagnet ? 3 : 1), 0, resolution-1);
+			int maxY = Mathf.Clamp ((int)pos.y+(p.isUsingMagnet ? 3 : 1), 0, resolution-1);
 
 			for (int j = minX; j <= maxX; j++) {
 				for (int k = minY; k <= maxY; k++) {
@@ -302,7 +297,7 @@ public class CollisionSystem : MonoBehaviour
 		while (!colHit)
 		{
 			currPos += direction;
-			colHit=BorderCheck((int)Mathf.RoundToInt(currPos.x),(int)Mathf.RoundToInt(currPos.y), player.playerID);
+			colHit=BorderCheck(Mathf.RoundToInt(currPos.x),Mathf.RoundToInt(currPos.y), player.playerID);
 			distance++;
 			if ((currPos - start).sqrMagnitude > maxDistance * maxDistance)
 			{			
@@ -313,8 +308,8 @@ public class CollisionSystem : MonoBehaviour
 	}
 	
 	public void AddDeadBody(GameObj go) {
-		int i = Mathf.Clamp((int)go.Position.x, 0, 99);
-		int j = Mathf.Clamp((int)go.Position.y, 0, 99);
+		int i = Mathf.Clamp((int)go.Position.x, 0, resolution-1);
+		int j = Mathf.Clamp((int)go.Position.y, 0, resolution-1);
 		map[j*resolution + i].Add(new ColInfo(go.Scale, go.Transform.gameObject, EatableType.deadEatable, go.Position));
 	}
 	
@@ -386,20 +381,18 @@ public class CollisionSystem : MonoBehaviour
 	/// <summary>
 	/// Appends without clearing and adds only static entries; range 5 covers up to 11×11 cells.
 	/// </summary>
-	public void GetNearObjects(Vector2 position,List<ColInfo> bullets, int range = 5) {
-		float fI = position.x;
-		float fJ = position.y;
-		int minI = Mathf.Clamp ((int)fI - range, 0, 99);
-		int maxI = Mathf.Clamp ((int)fI + range, 0, 99);
-		int minJ = Mathf.Clamp ((int)fJ - range, 0, 99);
-		int maxJ = Mathf.Clamp ((int)fJ + range, 0, 99);
+	public void GetNearObjects(Vector2 position,List<ColInfo> nearObjects, int range = 5) {
+		int minI = Mathf.Clamp ((int)position.x - range, 0, resolution-1);
+		int maxI = Mathf.Clamp ((int)position.x + range, 0, resolution-1);
+		int minJ = Mathf.Clamp ((int)position.y - range, 0, resolution-1);
+		int maxJ = Mathf.Clamp ((int)position.y + range, 0, resolution-1);
 		
 		for (int i = minI; i <= maxI; i++) {
 			for (int j = minJ; j <= maxJ; j++) {	
 			     List<ColInfo> l= map[( j)*resolution +( i)];
 				for (int k=0;k<l.Count; k++) {
 					if(l[k].isStatic)
-						bullets.Add(l[k]);
+						nearObjects.Add(l[k]);
 				}
 			}
 		}
