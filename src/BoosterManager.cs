@@ -25,7 +25,7 @@ public class BoosterManager : MonoBehaviour
     {
         foreach (BoosterType type in System.Enum.GetValues(typeof(BoosterType)))
         {
-            var clone = Instantiate(boosterPrefab) as GameObject;
+            var clone = Instantiate(boosterPrefab);
             var booster = new Booster();
             booster.Sprite = clone.GetComponent<SpriteRenderer>();
             booster.Transform = clone.transform;

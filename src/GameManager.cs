@@ -143,7 +143,7 @@ public class GameManager : MonoBehaviour
         myCamera.orthographicSize = 9.0f;
         myPlayer = new PlayerControl();
         Vector2 startingPoint = GetUniquePosition();
-        var clone = Instantiate(aiPrefab, (Vector3)startingPoint, Quaternion.identity) as GameObject;
+        var clone = Instantiate(aiPrefab, startingPoint, Quaternion.identity);
         var head = new BodyPart();
         head.Sprite = clone.GetComponent<SpriteRenderer>();
         head.Transform = clone.transform;
@@ -153,7 +153,7 @@ public class GameManager : MonoBehaviour
         myPlayer.maxScore = 0;
         names.setPlayerName();
 
-        var nameClone = Instantiate(nameTxtPrefab, (Vector3)startingPoint, Quaternion.identity) as GameObject;
+        var nameClone = Instantiate(nameTxtPrefab, startingPoint, Quaternion.identity);
         myPlayer.nameTxt = nameClone.GetComponent<Text>();
         myPlayer.nameTxt.transform.SetParent(nameCanvas);
         myPlayer.nameTxt.transform.localScale = Vector3.one;
@@ -274,7 +274,7 @@ public class GameManager : MonoBehaviour
     {
         Player enemy = new EnemyControl();
         Vector2 startingPoint = GetUniquePosition();
-        var clone = Instantiate(aiPrefab, (Vector3)startingPoint, Quaternion.identity) as GameObject;
+        var clone = Instantiate(aiPrefab, startingPoint, Quaternion.identity);
         var head = new BodyPart();
         head.Sprite = clone.GetComponent<SpriteRenderer>();
         head.Transform = clone.transform;
@@ -284,7 +284,7 @@ public class GameManager : MonoBehaviour
 
         if (txt == null)
         {
-            var nameClone = Instantiate(nameTxtPrefab, (Vector3)startingPoint, Quaternion.identity) as GameObject;
+            var nameClone = Instantiate(nameTxtPrefab, startingPoint, Quaternion.identity);
             enemy.nameTxt = nameClone.GetComponent<Text>();
             enemy.nameTxt.transform.SetParent(nameCanvas);
             enemy.nameTxt.transform.localScale = Vector3.one;

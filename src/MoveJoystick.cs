@@ -25,7 +25,7 @@ public class MoveJoystick : MonoBehaviour, IPointerDownHandler, IDragHandler, IP
     {
 
         Vector2 touchPos = new Vector2(data.position.x, data.position.y);
-        Vector2 buttonPos = (Vector2)buttonBack.position;
+        Vector2 buttonPos = buttonBack.position;
 
         Vector2 dir = touchPos - buttonPos;
         // A touch exactly on the centre keeps the last direction, because normalizing a zero

@@ -23,7 +23,7 @@ public class ParticleManager : MonoBehaviour
         // If there's no more particle i can get, i will create some
         if (particles.Count == 0)
         {
-            var newParticle = Instantiate(particlePrefab, pos, Quaternion.identity) as GameObject;
+            var newParticle = Instantiate(particlePrefab, pos, Quaternion.identity);
 
             StartCoroutine(AddAfterDie(newParticle.GetComponent<ParticleSystem>()));
         }

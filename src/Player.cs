@@ -179,7 +179,7 @@ public class Player
 		if (reUse) {
 			poolManager.instance.AddBodyPartsToPool (removedBodyPart.Transform.gameObject);
 		} else {
-			removedBodyPart.Transform.position = (Vector2)new Vector2 (-200, -200);
+			removedBodyPart.Transform.position = new Vector2 (-200, -200);
 		}
 	}
 
@@ -389,7 +389,7 @@ public class Player
 				if ((head.Position - pathPart.position).sqrMagnitude < partDistance * partDistance && pathPart.nextPart != null) {
 					pathPart = pathPart.nextPart;
 				}
-				CollisionSystem.instance.AddBodyPart (playerID, part.Scale, (Vector2)bodyParts [i].Position);
+				CollisionSystem.instance.AddBodyPart (playerID, part.Scale, bodyParts [i].Position);
 			} else {
 				float remaining = 0.33f * bodyParts [i].Scale;
 				Vector3 toPath = pathPart.position - previousPartPosition;
@@ -417,7 +417,7 @@ public class Player
 			}
 			if (i == partCount - 1) {
 				currentPath.DeletePart (pathPart);
-				CollisionSystem.instance.RemoveBodyPart (playerID, (Vector2)bodyParts [i].Position);
+				CollisionSystem.instance.RemoveBodyPart (playerID, bodyParts [i].Position);
 			}
 			previousPartPosition = bodyParts [i].Position;
 		}

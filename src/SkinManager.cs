@@ -56,7 +56,7 @@ public class SkinManager : MonoBehaviour
 
 		//add primative skins
 		for (int i = 0; i < skins.Count; i++) {
-			GameObject newSkinGridItem = (GameObject)Instantiate (skinGridPrefab);
+			GameObject newSkinGridItem = Instantiate (skinGridPrefab);
 			newSkinGridItem.transform.SetParent (premiumSkinGrid.transform);  //prefab is added as a child of scroll view content
 			newSkinGridItem.transform.localScale = Vector3.one;
 			// Each tile widens the scroll content by 525 on top of the 732 start.
@@ -68,7 +68,7 @@ public class SkinManager : MonoBehaviour
 
 		//add veteran skins
 		for (int i = 0; i < skinsVeteran.Count; i++) {
-			GameObject newSkinGridItem = (GameObject)Instantiate (skinGridPrefab);
+			GameObject newSkinGridItem = Instantiate (skinGridPrefab);
 			newSkinGridItem.transform.SetParent (veteranSkinGrid.transform); 
 			newSkinGridItem.transform.localScale = Vector3.one;
 			veteranSkinGrid.sizeDelta = veteranSkinGrid.sizeDelta + new Vector2 (525f, 0);

@@ -164,7 +164,7 @@ public class XpManager : MonoBehaviour
 			}
 
 			GameManager.instance.guiManager.ShowXpLevelReachedPopUp (Items.currentXpLevel, true, increaseLevelCount);   //newly unlocked skin pops up
-			SkinManager.instance.ChangeMySkin ((int)Items.currentXpLevel / 5, 1);  //directly use it
+			SkinManager.instance.ChangeMySkin (Items.currentXpLevel / 5, 1);  //directly use it
 
 		} else {
 			GameManager.instance.guiManager.ShowXpLevelReachedPopUp (Items.currentXpLevel, false, increaseLevelCount);
@@ -176,7 +176,7 @@ public class XpManager : MonoBehaviour
 		GameManager.instance.guiManager.currentInterXpText.text = Items.currentInterXp.ToString ();
 		GameManager.instance.guiManager.nextXpLevelText.text = xpLevelLimits [Items.currentXpLevel].ToString ();
 		GameManager.instance.guiManager.currentXpLevelText.text = Items.currentXpLevel.ToString ();
-		GameManager.instance.guiManager.currentInterXpProgresImage.fillAmount = (float)Items.currentInterXp / (float)xpLevelLimits [Items.currentXpLevel];
+		GameManager.instance.guiManager.currentInterXpProgresImage.fillAmount = (float)Items.currentInterXp / xpLevelLimits [Items.currentXpLevel];
 	}
 
 }

@@ -37,7 +37,7 @@ public class poolManager : MonoBehaviour
     /// </summary>
     public GameObject SpawnEatableObject(Vector3 pos)
     {
-        return Instantiate(eatablePrefab, pos, Quaternion.identity) as GameObject;
+        return Instantiate(eatablePrefab, pos, Quaternion.identity);
     }
 
     public GameObject SpawnEjectedMass(Vector3 pos)
@@ -54,7 +54,7 @@ public class poolManager : MonoBehaviour
     {
         if (pool.Count == 0)
         {
-            return Instantiate(prefab, pos, Quaternion.identity) as GameObject;
+            return Instantiate(prefab, pos, Quaternion.identity);
         }
         var go = pool.Pop();
         go.transform.position = pos;
