@@ -122,7 +122,7 @@ public class EnemyControl : Player
 		whichDirection = Vector3.zero;
 		
 		foreach (ColInfo col in nearObjects) {
-			Vector2 currentDirection = (new Vector2(col.Position.x, col.Position.y) - (Vector2) head.Position);
+			Vector2 currentDirection = col.Position - (Vector2) head.Position;
 			
 			float angle = Mathf.Abs(Vector3.Angle(currentDirection, direction));
 			float distance = currentDirection.magnitude;
@@ -212,14 +212,14 @@ public class EnemyControl : Player
 		float goalDistance = 10000;
 		float minDistance = 10000;
 		ColInfo goalObj=null;
-		ColInfo minDistaceObj=null;
+		ColInfo minDistanceObj=null;
 		float ejectDistance = 10000;
 		float ejectAngle = 30;
 		ColInfo ejectItem = null;
 		whichDirection = Vector3.zero;
 		
 		foreach (ColInfo col in nearObjects) {
-			Vector2 currentDirection = (new Vector2(col.Position.x, col.Position.y) - (Vector2) head.Position);
+			Vector2 currentDirection = col.Position - (Vector2) head.Position;
 			
 			float angle = Mathf.Abs(Vector3.Angle(currentDirection, direction));
 			float distance = currentDirection.magnitude;
@@ -231,7 +231,7 @@ public class EnemyControl : Player
 			if (distance < minDistance )
 			{
 				minDistance = distance;
-				minDistaceObj = col;
+				minDistanceObj = col;
 			}
 			if (col.eateabType == EatableType.deadEatable && distance < ejectDistance && angle < 30)
 			{
@@ -249,8 +249,8 @@ public class EnemyControl : Player
 		{
 			whichDirection =  (goalObj.Position) - (Vector2)head.Position;
 		}
-		else if (minDistaceObj != null) {
-			whichDirection =  (minDistaceObj.Position) - (Vector2)head.Position;
+		else if (minDistanceObj != null) {
+			whichDirection =  (minDistanceObj.Position) - (Vector2)head.Position;
 		}
 		if (whichDirection != Vector3.zero)
 			setPlayerDirection (whichDirection);

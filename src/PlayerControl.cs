@@ -79,10 +79,10 @@ public class PlayerControl : Player
 		}
 
 		if (ForwardAngle != mod (TargetForward, 360)) {
-			float dA = Mathf.DeltaAngle (ForwardAngle, TargetForward);
+			float TurnAngle = Mathf.DeltaAngle (ForwardAngle, TargetForward);
 			// Rotation is capped at TurnRate degrees per second in the shorter direction.
-			float dAA = Mathf.Min (Mathf.Abs (dA), TurnRate * Time.deltaTime) * Mathf.Sign (dA);
-			ForwardAngle += dAA;
+			float TurnForwardAmount = Mathf.Min (Mathf.Abs (TurnAngle), TurnRate * Time.deltaTime) * Mathf.Sign (TurnAngle);
+			ForwardAngle += TurnForwardAmount;
 			ForwardAngle = mod (ForwardAngle, 360); // player will rotate at shortest angle path
 		}
 	}
