@@ -275,7 +275,7 @@ public class Player
 			attackTime -= Time.deltaTime;
 			if (attackTime < 0) {
 				Loose (bodyParts.Count - 1);
-				attackTime = 0.5f;
+				attackTime = attackMaxDurationTime;
 				if (bodyParts.Count < minTailCount) {
 					EndFireJoystick ();
 				}
