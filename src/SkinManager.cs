@@ -185,18 +185,14 @@ public class SkinManager : MonoBehaviour
 	/// </summary>
 	public Skin GetRandomSkin ()
 	{
-		Skin result = new Skin ();
 		int rndPercentage = Random.Range (0, 100);
 		if (rndPercentage < 20) {
-			result = defaultSkin;
-			return result;
+			return defaultSkin;
 		}
 		if (rndPercentage < 60) {
-			result = skins [Random.Range (0, skins.Count)];
-			return result;
+			return skins [Random.Range (0, skins.Count)];
 		}
-		result = skinsVeteran [Random.Range (0, skinsVeteran.Count)];
-		return result;
+		return skinsVeteran [Random.Range (0, skinsVeteran.Count)];
 	}
 
 
