@@ -13,7 +13,6 @@ public class EnemyDebugger : MonoBehaviour
 	IEnumerator Start () 
 	{
 		yield return new WaitForSeconds(1f);
-		p = GameManager.instance.myPlayer;
 		p = GameManager.instance.GetPlayerWithID(id);
 	}
 	void OnDrawGizmos () 
