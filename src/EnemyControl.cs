@@ -233,11 +233,10 @@ public class EnemyControl : Player
 				minDistance = distance;
 				minDistanceObj = col;
 			}
-			if (col.eateabType == EatableType.deadEatable && distance < ejectDistance && angle < 30)
+			if (col.eateabType == EatableType.deadEatable && distance < ejectDistance && angle < ejectAngle)
 			{
 				ejectItem = col;
 				ejectDistance = distance;
-				ejectAngle = angle;
 			}
 			
 		}
